@@ -249,4 +249,10 @@ public class Player : MonoBehaviour
         canJump = true;
     }
 
+    void OnCollisionStay (Collision other)
+    {
+        if (other.collider.tag == "Ground" || other.collider.tag == "UpperDeck")
+            CanJump ();
+    }
+
 }

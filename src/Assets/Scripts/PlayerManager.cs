@@ -35,6 +35,7 @@ public class PlayerManager : MonoBehaviour
 
     private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
     {
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
         PlayerInstancer.instance.Spawn(classesToLoad);
     }
 }
