@@ -32,11 +32,8 @@ public static class Program
         Hold ("Start0", 1, 0.1f);
         Run (2);
 
-        Player wizard = Players ().First (p => p.playerNum == 0), monk = Players ().First (p => p.playerNum == 1);
-        Engine.SetAxis ("Shoot0", 1);
-        Run (0.6f);
-        Aim (wizard, Nearest (wizard.transform).transform.position);
-        Hold ("Shoot0", 0, dt);
+        Player monk = Players ().First (p => p.playerNum == 1);
+        Hold ("Shoot0", 1, 0.6f);
         Run (1);
 
         Enemy target;
@@ -74,15 +71,6 @@ public static class Program
     static void Print (string line) => System.Console.WriteLine ($"{clock,6:F2}s  {line}");
 
     static float Distance (Transform a, Transform b) => (a.position - b.position).magnitude;
-
-    static Enemy Nearest (Transform t) => Object.FindObjectsOfType<Enemy> ().OrderBy (e => Distance (e.transform, t)).FirstOrDefault ();
-
-    static void Aim (Player p, Vector3 target)
-    {
-        Vector3 d = target - p.transform.position;
-        Engine.SetAxis ("Horizontal" + p.playerNum, d.x / d.magnitude);
-        Engine.SetAxis ("Vertical" + p.playerNum, d.y / d.magnitude);
-    }
 
     static void Hold (string axis, float value, float seconds)
     {

@@ -27,7 +27,7 @@ public static class Scenes
         return g;
     }
 
-    static AudioClip Clip (string name) => AudioClip.Create (name, 4410, 1, 44100, false);
+    static AudioClip Clip (string name, int samples = 4410) => AudioClip.Create (name, samples, 1, 44100, false);
 
     static AudioClip[] Clips (string name) => new[] { Clip (name + "0"), Clip (name + "1") };
 
@@ -152,7 +152,7 @@ public static class Scenes
         GameObject g = Prefab (name, "Player");
         g.AddComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
         g.AddComponent<Collider> ();
-        g.AddComponent<AudioSource> ().clip = Clip ("charge");
+        g.AddComponent<AudioSource> ().clip = Clip ("charge", 44100);
         GameObject melee = Make ("meleeTrigger", 1, 0, "Melee", g.transform);
         MeleeTrigger t = melee.AddComponent<MeleeTrigger> ();
         t.baseStrength = 1;
