@@ -51,4 +51,9 @@ static class Game
     public static T[] All<T> () where T : Object => Object.FindObjectsOfType<T> ();
 
     public static T One<T> () where T : Object => All<T> ().Single ();
+
+    public static AudioSource[] Sounds => All<sfxInstance> ().Select (s => s.GetComponent<AudioSource> ()).ToArray ();
+
+    // a contact with the raft's deck, as physics delivers it
+    public static void OnRaft (Component c, string message) => c.gameObject.SendMessage (message, new Collision (One<Raft> ().GetComponent<Collider> ()));
 }
