@@ -76,8 +76,7 @@ public static class Program
     {
         Engine.SetAxis (axis, value);
         Run (seconds);
-        foreach (string a in new[] { axis, "Horizontal0", "Vertical0", "Horizontal1", "Vertical1" })
-            Engine.SetAxis (a, 0);
+        Engine.SetAxis (axis, 0);
         Run (dt);
     }
 
