@@ -63,7 +63,6 @@ public static class Program
         Print ($"the raft sinks below {raft.dieAt}: its collider is off");
         RunUntil ("lose", 10);
         Hold ("Start1", 1, dt);
-        Run (dt);
     }
 
     static Player[] Players () => Object.FindObjectsOfType<Player> ();
