@@ -216,6 +216,8 @@ public class JobTests
         Game.Run (1);
         BackgroundOscilator background = Game.One<BackgroundOscilator> ();
         Assert.Equal (Mathf.Sin (29 * dt * background.cycle) * background.amp, background.transform.position.x, 3);
+        Game.Run (3);
+        Assert.Equal (Mathf.Sin (119 * dt * background.cycle) * background.amp, background.transform.position.x, 3);
     }
 
     [Fact]
@@ -233,6 +235,9 @@ public class JobTests
         RigidbodyConstraints frozen = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ;
         Assert.Equal ((frozen, frozen), (chunks [0].GetComponent<Rigidbody> ().constraints, chunks [9].GetComponent<Rigidbody> ().constraints));
         Assert.Equal (Mathf.Sin (15 * dt / waves.cycle) * waves.amplitude, chunks [0].transform.position.y, 3);
+        waves.cycle = 2;
+        Game.Run (3);
+        Assert.Equal (Mathf.Sin (105 * dt / waves.cycle) * waves.amplitude, chunks [0].transform.position.y, 3);
     }
 
     [Fact]

@@ -17,8 +17,8 @@ public class BackgroundOscilator : MonoBehaviour
         Vector3 pos = transform.position;
         pos.x = Mathf.Sin (clock * cycle) * amp;
         clock += Time.deltaTime;
-        if (clock > Mathf.PI)
-            clock -= Mathf.PI * 2;
+        if (clock > Mathf.PI / cycle)
+            clock -= Mathf.PI * 2 / cycle;
         transform.position = pos;
     }
 }

@@ -36,7 +36,7 @@ public class WaveController : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
         currentCycle += Time.deltaTime; 
-        if (currentCycle > Mathf.PI) currentCycle -= Mathf.PI * 2;
+        if (currentCycle > Mathf.PI * cycle) currentCycle -= Mathf.PI * 2 * cycle;
         Vector3 moveHere = anchorWave.position;
         moveHere.y = Mathf.Sin(currentCycle / cycle) * amplitude;
         anchorWave.position = moveHere;
