@@ -15,7 +15,6 @@ public class JoystickTest : MonoBehaviour
         Vector3 joystick = new Vector3 ();
         joystick.x = Input.GetAxis ("Horizontal0");
         joystick.y = Input.GetAxis ("Vertical0");
-        float magn = Mathf.Sqrt(joystick.x * joystick.x + joystick.y * joystick.y);
         transform.position = new Vector3(oPos.x + joystick.x, oPos.y + joystick.y, oPos.z);
     }
 }

@@ -81,7 +81,6 @@ public class Player : MonoBehaviour
 
             myMeleeTrigger.transform.position = trigPos;
 
-            Vector3 myVel = myRig.velocity;
             if (!chargingAttack)
             {
                 if (myRig.velocity.x > maxSpeed && hAxis > 0)

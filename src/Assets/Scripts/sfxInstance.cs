@@ -22,7 +22,7 @@ public class sfxInstance : MonoBehaviour
         if (sfx == null)
         {
             return;
-        };
+        }
         if (!sfx.isPlaying) Destroy(gameObject);
         else if (followThis != null)
         {
