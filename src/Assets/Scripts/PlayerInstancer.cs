@@ -14,30 +14,30 @@ public class PlayerInstancer : MonoBehaviour
         instance = this;
     }
 
-    public void Spawn(List<PlayerSelect> cc)
+    public void Spawn(List<PlayerSelect> classesToLoad)
     {
-        for(int i = 0; i < cc.Count; i++)
+        for(int i = 0; i < classesToLoad.Count; i++)
         {
-            GameObject c = wizard;
-            switch (cc[i].myClass)
+            GameObject characterPrefab = wizard;
+            switch (classesToLoad[i].myClass)
             {
                 case PlayerManager.characterClass.knight:
-                    c = knight;
+                    characterPrefab = knight;
                     break;
                 case PlayerManager.characterClass.wizard:
-                    c = wizard;
+                    characterPrefab = wizard;
                     break;
                 case PlayerManager.characterClass.rouge:
-                    c = rouge;
+                    characterPrefab = rouge;
                     break;
                 case PlayerManager.characterClass.monk:
-                    c = monk;
+                    characterPrefab = monk;
                     break;
             }
             if (i < instancePoints.Length)
             {
-                GameObject cci = Instantiate(c, instancePoints[i].position, Quaternion.identity);         
-                cci.GetComponent<Player>().playerNum = cc[i].playerNum;
+                GameObject character = Instantiate(characterPrefab, instancePoints[i].position, Quaternion.identity);         
+                character.GetComponent<Player>().playerNum = classesToLoad[i].playerNum;
             }
         }
     }

@@ -33,7 +33,7 @@ public class PlayerManager : MonoBehaviour
         }
     }
 
-    private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
         SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
         PlayerInstancer.instance.Spawn(classesToLoad);
