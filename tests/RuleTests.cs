@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// the rules and branches that the jobs rest on
+// the rules and branches that the game's play rests on
 public class RuleTests
 {
     const float dt = Game.dt;

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// one test a job of the game, through the scenes as they join the scripts
-public class JobTests
+// one test for each thing the game does, through the scenes as they join the scripts
+public class PlayTests
 {
     const float dt = Game.dt;
 
